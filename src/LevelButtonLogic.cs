@@ -213,6 +213,7 @@ public class LevelButtonLogic : MonoBehaviour
     
     public void OnSelected()
     {
+        scrollCenterer.CenterOnItem(GetComponent<RectTransform>(), 0.2f);
     }
 
 }
