@@ -36,6 +36,11 @@ public abstract class GameTest : IDisposable
 		return Find(name).GetComponent<T>();
 	}
 
+	protected static void Near(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 0.001f, expected + " != " + actual);
+	}
+
 	protected static GameObject Child(string parent, string child)
 	{
 		return Find(parent).transform.Find(child).gameObject;
