@@ -47,7 +47,7 @@ public static class Everyplay
 
 	public static void StartRecording()
 	{
-		Log("StartRecording");
+		Log("StartRecording" + (faceCamSession ? " with face cam" : ""));
 		recording = true;
 		paused = false;
 		metadata.Clear();
@@ -73,7 +73,7 @@ public static class Everyplay
 
 	public static void SetMetadata(string key, object value)
 	{
-		Log("SetMetadata(" + key + ", " + value + ")" + (faceCamSession ? " with face cam" : ""));
+		Log("SetMetadata(" + key + ", " + value + ")");
 		metadata[key] = value;
 	}
 }

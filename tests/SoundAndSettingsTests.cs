@@ -56,6 +56,7 @@ public class SoundAndSettingsTests : GameTest
 		emitter.transform.position = new Vector3(3, 1, 0);
 
 		audio.PlaySFX(shot, emitter.transform);
+		Assert.Equal(emitter.transform.position, Find("audioSource_SFX").transform.position);
 		audio.PlaySFX(new List<AudioClip> { hum });
 		audio.PlaySFX(new List<AudioClip>());
 		Assert.Equal("Main Camera", Find("audioSource_SFX").transform.parent.name);
