@@ -64,6 +64,9 @@ public static class Game
 			case "click":
 				output = Click(words[1], words[2], words.Length > 3 ? words[3] : null);
 				break;
+			case "toggle":
+				output = TapToggle(words[1]);
+				break;
 			case "scene":
 				GameManager.SceneManager.LoadScene(words[1], words.Length > 2 && words[2] == "return");
 				break;
@@ -102,6 +105,16 @@ public static class Game
 		return "no method " + methodName + " on " + objectName + "\n";
 	}
 
+	// The player's tap on a UI toggle: it flips the toggle's state.
+	static string TapToggle(string objectName)
+	{
+		Toggle toggle = Host.Objects.Where(o => o.name == objectName).Select(o => o.GetComponent<Toggle>()).FirstOrDefault(t => t);
+		if (toggle == null)
+			return "no toggle " + objectName + "\n";
+		toggle.isOn = !toggle.isOn;
+		return "";
+	}
+
 	/// <summary>The active objects, as a tree, with their position and what they show.</summary>
 	public static string Show()
 	{
@@ -128,6 +141,8 @@ public static class Game
 				text.Append(" particles placed " + emitter.particles.Count(p => p.position.x < 5000));
 			else if (c is AudioSource source && source.isPlaying)
 				text.Append(" playing " + source.clip.name + (source.mute ? " muted" : ""));
+			else if (c is Toggle toggle)
+				text.Append(" toggle " + (toggle.isOn ? "on" : "off"));
 			else if (c is Button button && (!button.enabled || !button.interactable))
 				text.Append(" button off");
 		}

@@ -129,8 +129,8 @@ public class SoundAndSettingsTests : GameTest
 		Assert.False(dialog.activeSelf);
 		Assert.Equal(1920, Screen.width);
 
-		Run("click ResolutionDialog SetActive true", "click ResolutionDialog SelectPreviousResolution");
-		dialog.GetComponent<Toggle>().isOn = false;
+		Run("click ResolutionDialog SetActive true", "click ResolutionDialog SelectPreviousResolution", "toggle ResolutionDialog");
+		Assert.Contains("ResolutionDialog (0.0, 0.0, 0.0) text \"1280 x 720\" toggle off", Run("show"));
 		Run("click ResolutionDialog OnSubmit");
 		Assert.False(dialog.activeSelf);
 		Assert.Equal(1280, Screen.width);
