@@ -152,6 +152,7 @@ public class AudioManager : MonoBehaviour
 				m_AudioSourceSFX = audioSourceGO.AddComponent<AudioSourceMulti>();
 			}
 			m_AudioSourceSFX.Looping = false;
+			m_AudioSourceSFX.Mute = IsSFXDisable;
 			m_AudioSourceSFX.Play (sfx, volume, delay, emitter);
 		}
 	}
@@ -170,6 +171,7 @@ public class AudioManager : MonoBehaviour
 			}
 
 			m_AudioSourceLoopingSFX.Looping = true;
+			m_AudioSourceLoopingSFX.Mute = IsSFXDisable;
 			m_AudioSourceLoopingSFX.Play (sfx, volume, 0f, emitter);
 		}
 	}

@@ -10,6 +10,7 @@ namespace GameSFlow
 	public class AudioSourceMulti : MonoBehaviour
 	{
 		public bool Looping;
+		public bool Mute;
 
 		List<AudioSource> sources = new List<AudioSource>();
 
@@ -25,6 +26,7 @@ namespace GameSFlow
 			source.clip = clip;
 			source.volume = volume;
 			source.loop = Looping;
+			source.mute = Mute;
 			source.PlayDelayed(delay);
 		}
 

@@ -197,6 +197,7 @@ public class MapPathRenderer : MonoBehaviour
 		if (particle)
 		{
 			particle.emit = false;
+			particle.ClearParticles();
 		}
 	}
 

@@ -78,10 +78,10 @@ public class ScrollCenter : MonoBehaviour
         if (zoomAnim)
             cameraCenter.z = mapController.minZ;
         else
-            cameraCenter.z = mapController.maxZ + (mapController.minZ + mapController.maxZ) * (targetZoom);
-        // Target zoom from a fraction, e.g. minZ -20, maxZ -10, zoom 0.2 gives -10 + (-30 * 0.2) =
-        // -16.
-        zoomTarget = mapController.maxZ + (mapController.minZ + mapController.maxZ) * (targetZoom);
+            cameraCenter.z = mapController.maxZ + (mapController.minZ - mapController.maxZ) * (targetZoom);
+        // Target zoom from a fraction, e.g. minZ -20, maxZ -10, zoom 0.2 gives -10 + (-10 * 0.2) =
+        // -12.
+        zoomTarget = mapController.maxZ + (mapController.minZ - mapController.maxZ) * (targetZoom);
         mapController.transform.position = cameraCenter;
         mapController.updateZoom();
         Vector3 item_center_local = _scrollT.InverseTransformPoint(target.position);
@@ -104,8 +104,8 @@ public class ScrollCenter : MonoBehaviour
         if (zoomAnim)
             cameraCenter.z = mapController.minZ;
         else
-            cameraCenter.z = mapController.maxZ + (mapController.minZ + mapController.maxZ) * (targetZoom);
-        zoomTarget = mapController.maxZ + (mapController.minZ + mapController.maxZ) * (targetZoom);
+            cameraCenter.z = mapController.maxZ + (mapController.minZ - mapController.maxZ) * (targetZoom);
+        zoomTarget = mapController.maxZ + (mapController.minZ - mapController.maxZ) * (targetZoom);
         mapController.transform.position = cameraCenter;
         mapController.updateZoom();
         Vector3 item_center_local = _scrollT.InverseTransformPoint(target);

@@ -92,6 +92,9 @@ public class MenuTests : GameTest
 		Particle[] dots = Find("MapPath2").GetComponentInChildren<ParticleEmitter>().particles;
 		Vector3 expected = curve.GetPointAtTime(1f / 450);
 		Assert.Equal(new Vector2(expected.x, expected.y), (Vector2)dots[1].position);
+
+		Run("click LevelButton2 HidePath");
+		Assert.Equal(0, Placed(2));
 	}
 
 	[Fact]
@@ -117,11 +120,13 @@ public class MenuTests : GameTest
 		NewGame();
 		var parallax = Object.FindObjectOfType<AccelerometerParallax>();
 		var content = Find<RectTransform>("Content");
+		Camera.main.GetComponent<MapController>().maxZ = -10;
 
 		Assert.False(parallax.enabled);
 		Run("wait 1");
 		Vector2 followed = content.anchoredPosition;
 		Assert.True(followed.x > 0.5f);
+		Assert.Equal(-12, Camera.main.transform.position.z, 3);
 		Run("touch 960 540", "release", "wait 2");
 		Assert.True(parallax.enabled);
 		Assert.Equal(followed, content.anchoredPosition);
@@ -139,6 +144,10 @@ public class MenuTests : GameTest
 		Assert.True(Find("LevelButton3").transform.position.x < 1.01f);
 		Assert.Equal(-4, Camera.main.transform.position.z, 3);
 		Assert.True(Object.FindObjectOfType<AccelerometerParallax>().enabled);
+
+		Camera.main.GetComponent<MapController>().maxZ = -10;
+		Run("click LevelButton1 OnSelected");
+		Assert.Equal(-12, Camera.main.transform.position.z, 3);
 	}
 
 	[Fact]

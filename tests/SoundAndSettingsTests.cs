@@ -101,6 +101,9 @@ public class SoundAndSettingsTests : GameTest
 		Assert.False(AudioListener.pause);
 		audio.DisableAllSFX();
 		Assert.True(effect.mute);
+		audio.PlaySFX(Clip("hum"));
+		audio.PlayLoopingSFX(Clip("hum"));
+		Assert.True(Pool("audioSource_SFX").Concat(Pool("audioSource_LoopingSFX")).All(s => s.mute));
 		Assert.False(Music.mute);
 		audio.EnableAllSFX();
 		audio.DisableMusic();
