@@ -43,7 +43,7 @@ public class MapPathRenderer : MonoBehaviour
 	{
 		get
 		{
-			return Convert.ToInt32(Regex.Replace(base.gameObject.name, "\\D", string.Empty));
+			return Convert.ToInt32(Regex.Replace(gameObject.name, "\\D", string.Empty));
 		}
 	}
 
@@ -65,15 +65,15 @@ public class MapPathRenderer : MonoBehaviour
 	{
 		if (!particle)
 		{
-			GameObject gameObject = new GameObject("EllipsoidParticleEmitter");
+			GameObject emitterObject = new GameObject("EllipsoidParticleEmitter");
 			// Hidden and not saved, so the emitter never shows in the hierarchy and is rebuilt on
 			// every load; the null check stops a second one being made.
-			gameObject.hideFlags = HideFlags.HideAndDontSave;
-			gameObject.transform.parent = base.transform;
-			gameObject.transform.localPosition = Vector3.zero;
-			particle = gameObject.AddComponent<EllipsoidParticleEmitter>();
+			emitterObject.hideFlags = HideFlags.HideAndDontSave;
+			emitterObject.transform.parent = transform;
+			emitterObject.transform.localPosition = Vector3.zero;
+			particle = emitterObject.AddComponent<EllipsoidParticleEmitter>();
 			particle.useWorldSpace = false;
-			ParticleRenderer particleRenderer = gameObject.AddComponent<ParticleRenderer>();
+			ParticleRenderer particleRenderer = emitterObject.AddComponent<ParticleRenderer>();
 			particleRenderer.shadowCastingMode = ShadowCastingMode.Off;
 			particleRenderer.receiveShadows = false;
 			particleRenderer.useLightProbes = false;
@@ -87,7 +87,7 @@ public class MapPathRenderer : MonoBehaviour
 
 	public void DrawPoints()
 	{
-		float num = 0f;
+		float startTime = 0f;
 		particle.ClearParticles();
 		particle.Emit(particlesCount);
 		particle.emit = false;
@@ -95,11 +95,11 @@ public class MapPathRenderer : MonoBehaviour
 		m_Particles = particle.particles;
 		// Dots are laid in groups of objectcount; with 150 particles and 4 per group this gives 37
 		// groups, and the 2 leftover particles stay parked off screen.
-		int num2 = particleCount / objectcount;
+		int div = particleCount / objectcount;
 		// Step between dots inside a group, e.g. 1 / (150 * 3) ≈ 0.0022 of the curve; the larger
 		// per-group step below leaves the gaps that make the line dotted.
-		float num3 = 1f / ((float)particleCount * lineParticleDensity);
-		float num4 = 1f / (float)num2;
+		float smallStep = 1f / (particleCount * lineParticleDensity);
+		float largeStep = 1f / div;
 		for (int i = 0; i < m_Particles.Length; i++)
 		{
 			// Unused particles are parked far off the map instead of being removed, so the
@@ -108,25 +108,25 @@ public class MapPathRenderer : MonoBehaviour
 			m_Particles[i].color = Color.black;
 			m_Particles[i].size = particleSize;
 		}
-		for (int j = 0; j < num2; j++)
+		for (int j = 0; j < div; j++)
 		{
-			int num5 = Mathf.Clamp(j * objectcount + objectcount, 0, particleCount);
-			for (int k = j * objectcount; k < num5; k++)
+			int max = Mathf.Clamp(j * objectcount + objectcount, 0, particleCount);
+			for (int k = j * objectcount; k < max; k++)
 			{
 				Vector3 position = new Vector3(5000f, 5000f, 0f);
 				// Curve time is only valid in [0, 1); any dot whose time has run past the end
 				// stays parked.
-				if (num >= 0f && num < 1f)
+				if (startTime >= 0f && startTime < 1f)
 				{
-					position = bezier.GetPointAtTime(num);
+					position = bezier.GetPointAtTime(startTime);
 				}
 				position.z = 0.1f;
 				m_Particles[k].position = position;
 				m_Particles[k].size = particleSize;
 				m_Particles[k].color = Color.black;
-				num += num3;
+				startTime += smallStep;
 			}
-			num += num4;
+			startTime += largeStep;
 		}
 		particle.particles = m_Particles;
 	}
@@ -145,8 +145,8 @@ public class MapPathRenderer : MonoBehaviour
 		int numParticlesAlive = particle.particleCount;
 		m_Particles = particle.particles;
 		int div = numParticlesAlive / objectcount;
-		float smallStep = 1f / ((float)numParticlesAlive * lineParticleDensity);
-		float largeStep = 1f / (float)div;
+		float smallStep = 1f / (numParticlesAlive * lineParticleDensity);
+		float largeStep = 1f / div;
 		for (int startInit = 0; startInit < m_Particles.Length; startInit++)
 		{
 			m_Particles[startInit].position = new Vector3(5000f, 5000f, 0f);
@@ -183,7 +183,7 @@ public class MapPathRenderer : MonoBehaviour
 			{
 				// Particles use local space, so the map point is the object position plus the
 				// local curve point.
-				lastPathElement = (Vector2)base.transform.position + lastPos;
+				lastPathElement = (Vector2)transform.position + lastPos;
 				GameManager.NotificationManager.PostNotification(NotificationsKeyProvider.PATH_DRAW_UPDATE, this);
 			}
 			particle.particles = m_Particles;
@@ -215,7 +215,7 @@ public class MapPathRenderer : MonoBehaviour
 
 	public void OnValidate()
 	{
-		if ((bool)GetComponentInChildren<PolyBezier>())
+		if (GetComponentInChildren<PolyBezier>())
 		{
 			bezier = GetComponentInChildren<PolyBezier>().bez;
 		}
@@ -224,12 +224,12 @@ public class MapPathRenderer : MonoBehaviour
 	[ContextMenu("KillOldPs")]
 	public void KillOldParticles()
 	{
-		ParticleSystem componentInChildren = GetComponentInChildren<ParticleSystem>();
-		if ((bool)componentInChildren)
+		ParticleSystem oldSystem = GetComponentInChildren<ParticleSystem>();
+		if (oldSystem)
 		{
 			// Keeps the old system's particle budget before it is destroyed.
-			particlesCount = componentInChildren.maxParticles;
-			UnityEngine.Object.DestroyImmediate(componentInChildren.gameObject);
+			particlesCount = oldSystem.maxParticles;
+			DestroyImmediate(oldSystem.gameObject);
 		}
 	}
 }
