@@ -171,10 +171,9 @@ public class KasztanInput : MonoBehaviour
 		lRenderer.SetPosition(1, endPos);
 
 		float distance = ((Vector3)endPos - kasztan.transform.position).magnitude;
-		float d = distance * tilingMultiplier;
 		var scale = lRenderer.material.mainTextureScale;
 		// Tiling grows with length: 10 units times 2 gives 20, kept within minTiling..maxTiling.
-		scale.x = Mathf.Clamp(d, minTiling, maxTiling);
+		scale.x = Mathf.Clamp(distance * tilingMultiplier, minTiling, maxTiling);
 		lRenderer.material.mainTextureScale = scale;
 
 		target.SetActive(true);

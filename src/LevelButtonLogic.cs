@@ -21,9 +21,7 @@ public class LevelButtonLogic : MonoBehaviour
 			// The level number is read back from the "numer" label text, so that label must hold
 			// only digits; any other text makes Convert.ToInt32 throw, and DrawPath, HidePath and
 			// SetDraw all depend on it.
-			var text = numer.GetComponent<Text>().text;
-			var num = System.Convert.ToInt32(text);
-			return num;
+			return System.Convert.ToInt32(numer.GetComponent<Text>().text);
 		}
 	}
 

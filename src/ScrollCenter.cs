@@ -90,8 +90,7 @@ public class ScrollCenter : MonoBehaviour
         // item under the mask centre.
         Vector3 offset = mask_center_local - item_center_local;
         offset.z = 0;
-        Vector3 to_be_global = _content.parent.InverseTransformPoint(_content.position + offset);
-        currentTarget = to_be_global;
+        currentTarget = _content.parent.InverseTransformPoint(_content.position + offset);
         if (!transformAnim)
             _content.anchoredPosition = currentTarget;
         doCentering = transformAnim;
@@ -112,8 +111,7 @@ public class ScrollCenter : MonoBehaviour
         Vector3 mask_center_local = _scrollT.InverseTransformPoint(MaskTransform.TransformPoint(Vector2.zero));
         Vector3 offset = mask_center_local - item_center_local;
         offset.z = 0;
-        Vector3 to_be_global = _content.parent.InverseTransformPoint(_content.position + offset);
-        currentTarget = to_be_global;
+        currentTarget = _content.parent.InverseTransformPoint(_content.position + offset);
         if (!transformAnim)
             _content.anchoredPosition = currentTarget;
         doCentering = transformAnim;
