@@ -3,31 +3,31 @@ using UnityEngine.UI;
 
 public class ScrollDisabler : MonoBehaviour {
 
-    private ScrollRect scroolLogic;
+    private ScrollRect scrollLogic;
     private bool horizontalAtStart;
     private bool verticalAtStart;
     
     // Use this for initialization
     void Start () {
-        scroolLogic = GetComponent<ScrollRect>();
+        scrollLogic = GetComponent<ScrollRect>();
         // Remembered at start so TouchUp restores the configured axes rather than turning both on.
-        horizontalAtStart = scroolLogic.horizontal;
-        verticalAtStart = scroolLogic.vertical;
+        horizontalAtStart = scrollLogic.horizontal;
+        verticalAtStart = scrollLogic.vertical;
         GameManager.NotificationManager.AddListener(NotificationsKeyProvider.MANY_FINGERS, ManyFinger);
         GameManager.NotificationManager.AddListener(NotificationsKeyProvider.TOUCH_UP, TouchUp);
     }
 
     void TouchUp(Component sender)
     {
-        scroolLogic.horizontal = horizontalAtStart;
-        scroolLogic.vertical = verticalAtStart;
+        scrollLogic.horizontal = horizontalAtStart;
+        scrollLogic.vertical = verticalAtStart;
 
     }
 
     void ManyFinger(Component sender)
     {
-        scroolLogic.horizontal = false;
-        scroolLogic.vertical = false;
+        scrollLogic.horizontal = false;
+        scrollLogic.vertical = false;
     }
 
 	// Update is called once per frame
